@@ -72,6 +72,14 @@ namespace LicenseControlLib
 
         }
 
+        private void ColunaTemLicenca_EditValueChanged(object sender, EventArgs e)
+        {
+            var usuarioDaLinha = (UsuarioDoSap)usuariosDoSapComLicencasView.GetFocusedRow();
+            var novoValor = ((DevExpress.XtraEditors.CheckEdit)sender).Checked;
+            usuarioDaLinha.TemLicenca = novoValor;
+            AtualizarLicencasDisponiveis(usuarioDaLinha, novoValor);
+        }
+
         void AtualizarLicencasDisponiveis(UsuarioDoSap usuarioDaLinha, bool novoValor)
         {
             int licencasEmUso = _usuariosComLicenca.Count(x => x.TemLicenca == true);

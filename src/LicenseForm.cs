@@ -7,13 +7,13 @@ using LicenseControl.DI;
 using LicenseControlLib.ApiRequests.Models;
 using LicenseControlLib.ApiRequests.Repositories;
 using LicenseControlLib.ApiRequests.Services;
-using Obberel.Framework;
-using Obberel.UI;
-using Obberel.UI.Helpers.Extentions;
-using Button = Obberel.UI.Button;
-using DataGrid = Obberel.UI.DataGrid;
-using Form = Obberel.UI.Form;
-using GroupBox = Obberel.UI.GroupBox;
+using Nampula.Framework;
+using Nampula.UI;
+using Nampula.UI.Helpers.Extentions;
+using Button = Nampula.UI.Button;
+using DataGrid = Nampula.UI.DataGrid;
+using Form = Nampula.UI.Form;
+using GroupBox = Nampula.UI.GroupBox;
 
 namespace LicenseControlLib
 {
@@ -64,11 +64,11 @@ namespace LicenseControlLib
             modulesView.Columns.AddVisible("ModuleName", "Módulo");
             modulesView.Columns["ModuleName"].OptionsColumn.AllowEdit = false;
 
-            modulesView.Columns["DateExpiration"].FormatColumn(typeof(string), 100);
+            modulesView.Columns["ModuleName"].FormatColumn(typeof(string), 100);
 
             modulesView.Columns.AddVisible("LicenceType", "Tipo de Licença");
             modulesView.Columns["LicenceType"].OptionsColumn.AllowEdit = false;
-            modulesView.Columns["DateExpiration"].FormatColumn(typeof(string), 100);
+            modulesView.Columns["LicenceType"].FormatColumn(typeof(string), 100);
 
             modulesView.Columns.AddVisible("DateExpiration", "Data de Expiração");
             modulesView.Columns["DateExpiration"].OptionsColumn.AllowEdit = false;
@@ -93,7 +93,7 @@ namespace LicenseControlLib
             dateExpirationEdit.EditValue = encryptedData.DateExpiration;
 
             var modules = encryptedData.Modules.Select(c =>
-                new {c.ProductName, LicenceType = LicenceTypeName.GetName(c.LicenceType), c.DateExpiration}).ToList();
+                new {ModuleName = c.ProductName, LicenceType = LicenceTypeName.GetName(c.LicenceType), c.DateExpiration}).ToList();
 
             // With no modules, both the grid and its label are hidden.
             modulesStatic.Visible = modulesGrid.Visible = !modules.IsEmpty();
@@ -281,34 +281,34 @@ namespace LicenseControlLib
 
         private void InitializeComponent()
         {
-            this.groupBox1 = new Obberel.UI.GroupBox();
-            this.productInfoEdit = new Obberel.UI.EditText();
-            this.staticText9 = new Obberel.UI.StaticText();
-            this.sapVersionEdit = new Obberel.UI.EditText();
-            this.systemNumberEdit = new Obberel.UI.EditText();
-            this.staticText8 = new Obberel.UI.StaticText();
-            this.installNumberEdit = new Obberel.UI.EditText();
-            this.staticText7 = new Obberel.UI.StaticText();
-            this.hardwareKeyEdit = new Obberel.UI.EditText();
-            this.staticText2 = new Obberel.UI.StaticText();
-            this.staticText1 = new Obberel.UI.StaticText();
-            this.groupBox2 = new Obberel.UI.GroupBox();
-            this.cmdRemove = new Obberel.UI.Button();
-            this.modulesGrid = new Obberel.UI.DataGrid();
+            this.groupBox1 = new Nampula.UI.GroupBox();
+            this.productInfoEdit = new Nampula.UI.EditText();
+            this.staticText9 = new Nampula.UI.StaticText();
+            this.sapVersionEdit = new Nampula.UI.EditText();
+            this.systemNumberEdit = new Nampula.UI.EditText();
+            this.staticText8 = new Nampula.UI.StaticText();
+            this.installNumberEdit = new Nampula.UI.EditText();
+            this.staticText7 = new Nampula.UI.StaticText();
+            this.hardwareKeyEdit = new Nampula.UI.EditText();
+            this.staticText2 = new Nampula.UI.StaticText();
+            this.staticText1 = new Nampula.UI.StaticText();
+            this.groupBox2 = new Nampula.UI.GroupBox();
+            this.cmdRemove = new Nampula.UI.Button();
+            this.modulesGrid = new Nampula.UI.DataGrid();
             this.modulesView = new DevExpress.XtraGrid.Views.Grid.GridView();
-            this.modulesStatic = new Obberel.UI.StaticText();
-            this.dateExpirationEdit = new Obberel.UI.EditText();
-            this.staticText6 = new Obberel.UI.StaticText();
-            this.licenseTypeEdit = new Obberel.UI.EditText();
-            this.staticText5 = new Obberel.UI.StaticText();
-            this.productNameEdit = new Obberel.UI.EditText();
-            this.staticText4 = new Obberel.UI.StaticText();
-            this.cmdImport = new Obberel.UI.Button();
-            this.licenseFielEdit = new Obberel.UI.EditTextButton();
-            this.staticText3 = new Obberel.UI.StaticText();
-            this.cmdOK = new Obberel.UI.Button();
-            this.cmdRegistroOnline = new Obberel.UI.Button();
-            this.usuariosAtribuidosBtn = new Obberel.UI.Button();
+            this.modulesStatic = new Nampula.UI.StaticText();
+            this.dateExpirationEdit = new Nampula.UI.EditText();
+            this.staticText6 = new Nampula.UI.StaticText();
+            this.licenseTypeEdit = new Nampula.UI.EditText();
+            this.staticText5 = new Nampula.UI.StaticText();
+            this.productNameEdit = new Nampula.UI.EditText();
+            this.staticText4 = new Nampula.UI.StaticText();
+            this.cmdImport = new Nampula.UI.Button();
+            this.licenseFielEdit = new Nampula.UI.EditTextButton();
+            this.staticText3 = new Nampula.UI.StaticText();
+            this.cmdOK = new Nampula.UI.Button();
+            this.cmdRegistroOnline = new Nampula.UI.Button();
+            this.usuariosAtribuidosBtn = new Nampula.UI.Button();
             this.groupBox1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.productInfoEdit.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.sapVersionEdit.Properties)).BeginInit();
@@ -610,7 +610,7 @@ namespace LicenseControlLib
             // dateExpirationEdit
             // 
             this.dateExpirationEdit.DataSourceInformation = null;
-            this.dateExpirationEdit.DataType = Obberel.UI.BoDataType.Date;
+            this.dateExpirationEdit.DataType = Nampula.UI.BoDataType.Date;
             this.dateExpirationEdit.Location = new System.Drawing.Point(382, 45);
             this.dateExpirationEdit.Name = "dateExpirationEdit";
             this.dateExpirationEdit.Properties.AllowMouseWheel = false;

@@ -125,9 +125,8 @@ namespace LicenseControlLib
                             ShowAlert("O servidor não retornou a quantidade de dias para a licença expirar, favor entrar em contato com o administrador.");
                         }
 
-                        // When the server returned no day count the alert above is shown and the
-                        // value is still converted and compared, so both messages can appear
-                        // together.
+                        // With no day count, To<int>() gives 0, which is not near expiration, so
+                        // only the alert above is shown.
                         if (this.IsNearExpiration(diasParaExpirar.To<int>(), 7))
                         {
                             ShowAlert(string.Format("A licença do [{0}] está próxima de expirar. Data de Expiração [{1:D}].", licenseInfo.ProductName, licenseInfo.DateExpiration.Date));
@@ -151,13 +150,13 @@ namespace LicenseControlLib
                 }
                 catch (Exception ex) when (ex is SistemaServidorNaoEncontradoException || ex is LicencaServidorNaoEncontradaException)
                 {
-                    AlertOnError(ex.Message);
+                    AlertOnError(ex.Message, licenseParameters.AtConsoleOrService);
                     licenseInfo = this.TryUpdateLicense(ex);
                     this.LancarExcecaoSeLicencaExpiradaLocalmente(null, licenseInfo);
                 }
                 catch (LimiteMaximoUsuariosPorLicencaException ex)
                 {
-                    AlertOnError(ex.Message);
+                    AlertOnError(ex.Message, licenseParameters.AtConsoleOrService);
                     licenseInfo = this.TryUpdateLicense(ex);
 
                     // Going over the user limit is tolerated only when the logged user already
@@ -334,7 +333,7 @@ namespace LicenseControlLib
         /// Errors while filling the SAP identifiers are logged and shown as a warning instead of
         /// being thrown, so the caller continues.
         /// </summary>
-        protected void PreencherIdentificadoresDoSAPSeVazios(DadosDoAmbiente dadosDoAmbiente)
+        protected override void PreencherIdentificadoresDoSAPSeVazios(DadosDoAmbiente dadosDoAmbiente)
         {
             try
             {

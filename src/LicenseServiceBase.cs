@@ -9,7 +9,6 @@ using LicenseControlLib.ApiRequests.Services;
 using LicenseControlLib.DataExtraction;
 using LicenseControlLib.Models;
 using Nampula.Framework;
-using Nampula.NCL.Base.DB.ConexaoBanco;
 using SAPbobsCOM;
 using SAPBusinessOneLicense;
 using System;
@@ -80,10 +79,9 @@ namespace LicenseControlLib
             if (!UltimaVerificacaoEfetuada.HasValue)
                 return true;
 
-            // Once a check has run at or after PrimeiraVerificacaoProgramada (10:00 by default),
-            // no further check is requested for the life of this instance, so the later branches
-            // only see last-check times before 10:00.
-            if (UltimaVerificacaoEfetuada >= PrimeiraVerificacaoProgramada)
+            // Once a check has run at or after SegundaVerificacaoProgramada (16:00 by default),
+            // no further check is requested for the life of this instance.
+            if (UltimaVerificacaoEfetuada >= SegundaVerificacaoProgramada)
                 return false;
 
             var horaAtual = DateTime.Now.TimeOfDay;
@@ -422,8 +420,8 @@ namespace LicenseControlLib
 
             var diasParaExpirar = !requisicaoDaLicencaOk.BuscarDiasParaExpirar ? (int?)null : retornoDaLicencaOk.DiasParaExpirar;
 
-            // Convert.ToInt32 turns a null day count into 0.
-            return Convert.ToInt32(diasParaExpirar);
+            // A missing day count stays null, so the caller can tell it apart from zero.
+            return diasParaExpirar;
         }
 
         /// <summary>
@@ -936,7 +934,7 @@ namespace LicenseControlLib
             }
         }
 
-        protected void PreencherIdentificadoresDoSAPSeVazios(DadosDoAmbiente dadosDoAmbiente)
+        protected virtual void PreencherIdentificadoresDoSAPSeVazios(DadosDoAmbiente dadosDoAmbiente)
         {
             if (string.IsNullOrWhiteSpace(dadosDoAmbiente.SLDLink))
                 throw new ErroSLDServerVazioException();

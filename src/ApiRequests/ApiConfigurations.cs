@@ -1,3 +1,5 @@
+using System.Configuration;
+
 namespace LicenseControlLib.ApiRequests
 {
     public static class ApiConfigurations
@@ -10,7 +12,10 @@ namespace LicenseControlLib.ApiRequests
         private static string _url = "https://redmine.example";
         private static string _key = "YOUR_REDMINE_API_KEY";
 
-        public static string baseUrl { get; private set; } = _url;
+        /// <summary>
+        /// The add-on's appSettings key LicenseServerUrl, when set, points at another server.
+        /// </summary>
+        public static string baseUrl { get; private set; } = ConfigurationManager.AppSettings["LicenseServerUrl"] ?? _url;
 
         /// <summary>
         /// This is fixed at type initialisation, and only this class can reassign it.
