@@ -24,16 +24,16 @@ namespace LicenseApi
 
         private void Listen()
         {
-            while (_listener.IsListening)
+            while (true)
             {
                 HttpListenerContext context;
                 try
                 {
                     context = _listener.GetContext();
                 }
-                catch (Exception) when (!_listener.IsListening)
+                catch (HttpListenerException)
                 {
-                    return;
+                    return; // closed
                 }
                 Refuse(context);
             }

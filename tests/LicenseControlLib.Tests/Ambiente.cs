@@ -134,7 +134,12 @@ namespace LicenseControlLib.Tests
                 {
                     try { acao(); }
                     catch (Exception ex) { erro = ex; }
-                    finally { feito.Set(); }
+                    finally
+                    {
+                        Timers.ForEach(t => t.Dispose());
+                        Timers.Clear();
+                        feito.Set();
+                    }
                 });
                 if (!feito.Wait(TimeSpan.FromSeconds(60)))
                     throw new TimeoutException("A janela não fechou.");
@@ -151,6 +156,7 @@ namespace LicenseControlLib.Tests
         public static void QuandoAbrir(string nome, Action<WinForms.Form> acao)
         {
             var timer = new WinForms.Timer { Interval = 100 };
+            Timers.Add(timer);
             timer.Tick += delegate
             {
                 var form = WinForms.Application.OpenForms.Cast<WinForms.Form>().LastOrDefault(f => f.Name == nome && f.Visible);
@@ -166,6 +172,8 @@ namespace LicenseControlLib.Tests
         }
 
         public static Exception Falha;
+
+        private static readonly List<WinForms.Timer> Timers = new List<WinForms.Timer>();
 
         public static T Controle<T>(WinForms.Form form, string nome) where T : WinForms.Control
         {
