@@ -84,7 +84,14 @@ namespace Example
                     mainForm.Close();
                 }
             };
-            System.Windows.Forms.Application.Run(mainForm);
+            // The licence service closes the add-on by closing this window; the loop ends then.
+            System.Windows.Forms.Application.Idle += delegate
+            {
+                if (mainForm.IsDisposed)
+                    System.Windows.Forms.Application.ExitThread();
+            };
+            mainForm.Show();
+            System.Windows.Forms.Application.Run();
             return 0;
         }
     }
