@@ -1,7 +1,6 @@
 // Stand-in for Nampula.Framework, the general helpers of the Nampula framework for SAP Business One
 // add-ons: only the extension methods LicenseControlLib calls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -32,11 +31,6 @@ namespace Nampula.Framework
         /// <summary>
         /// True when the sequence is null or has no items.
         /// </summary>
-        public static bool IsEmpty(this IEnumerable values)
-        {
-            return values == null || !values.GetEnumerator().MoveNext();
-        }
-
         public static bool IsEmpty<T>(this IEnumerable<T> values)
         {
             return values == null || !values.Any();

@@ -13,18 +13,6 @@ namespace SqlServerStandIn
     {
         private readonly SqliteCommand _inner = new SqliteCommand();
         private SqlServerConnection _connection;
-        private DbTransaction _transaction;
-        private CommandType _commandType = CommandType.Text;
-
-        public SqlServerCommand()
-        {
-        }
-
-        public SqlServerCommand(string commandText, SqlServerConnection connection = null)
-        {
-            CommandText = commandText;
-            _connection = connection;
-        }
 
         /// <summary>The T-SQL as the caller wrote it.</summary>
         public override string CommandText { get; set; } = string.Empty;
@@ -35,16 +23,7 @@ namespace SqlServerStandIn
             set => _inner.CommandTimeout = value;
         }
 
-        public override CommandType CommandType
-        {
-            get => _commandType;
-            set
-            {
-                if (value != CommandType.Text)
-                    throw new NotSupportedException("The SQL Server stand-in runs text commands only.");
-                _commandType = value;
-            }
-        }
+        public override CommandType CommandType { get; set; } = CommandType.Text;
 
         public override bool DesignTimeVisible { get; set; }
 
@@ -53,21 +32,12 @@ namespace SqlServerStandIn
         protected override DbConnection DbConnection
         {
             get => _connection;
-            set
-            {
-                if (value != null && !(value is SqlServerConnection))
-                    throw new ArgumentException("The connection must come from the SQL Server stand-in.", nameof(value));
-                _connection = (SqlServerConnection)value;
-            }
+            set => _connection = (SqlServerConnection)value;
         }
 
         protected override DbParameterCollection DbParameterCollection => _inner.Parameters;
 
-        protected override DbTransaction DbTransaction
-        {
-            get => _transaction;
-            set => _transaction = value;
-        }
+        protected override DbTransaction DbTransaction { get; set; }
 
         public override void Cancel() => _inner.Cancel();
 
@@ -86,10 +56,8 @@ namespace SqlServerStandIn
         /// <summary>Points the SQLite command at the open connection with the rewritten text.</summary>
         private SqliteCommand Ready()
         {
-            var connection = _connection?.Inner
-                ?? throw new InvalidOperationException("The command needs an open SQL Server stand-in connection.");
+            var connection = _connection.Inner;
             _inner.Connection = connection;
-            _inner.Transaction = _transaction as SqliteTransaction;
             _inner.CommandText = TSqlRewriter.Rewrite(CommandText, connection);
             return _inner;
         }

@@ -16,47 +16,24 @@ namespace SqlServerStandIn
         private string _connectionString = string.Empty;
         private SqliteConnection _inner;
 
-        public SqlServerConnection()
-        {
-        }
-
-        public SqlServerConnection(string connectionString)
-        {
-            ConnectionString = connectionString;
-        }
-
         /// <summary>The open SQLite connection the commands run on; null while closed.</summary>
         internal SqliteConnection Inner => _inner;
 
         public override string ConnectionString
         {
             get => _connectionString;
-            set
-            {
-                if (_inner != null)
-                    throw new InvalidOperationException("The connection string cannot be changed while the connection is open.");
-                _connectionString = value ?? string.Empty;
-            }
+            set => _connectionString = value ?? string.Empty;
         }
 
         /// <summary>The folder named by "Data Source" (also accepted: "DataSource", "Server").</summary>
         public override string DataSource
         {
-            get
-            {
-                var builder = new DbConnectionStringBuilder { ConnectionString = _connectionString };
-                foreach (var key in new[] { "Data Source", "DataSource", "Server" })
-                {
-                    if (builder.TryGetValue(key, out var value) && !string.IsNullOrWhiteSpace(value?.ToString()))
-                        return value.ToString();
-                }
-                return string.Empty;
-            }
+            get => new DbConnectionStringBuilder { ConnectionString = _connectionString }["Data Source"].ToString();
         }
 
         public override string Database => "master";
 
-        public override string ServerVersion => OpenInner().ServerVersion;
+        public override string ServerVersion => _inner.ServerVersion;
 
         public override ConnectionState State => _inner == null ? ConnectionState.Closed : ConnectionState.Open;
 
@@ -64,15 +41,7 @@ namespace SqlServerStandIn
 
         public override void Open()
         {
-            if (_inner != null)
-                throw new InvalidOperationException("The connection is already open.");
-
             var folder = DataSource;
-            if (string.IsNullOrWhiteSpace(folder))
-                throw new InvalidOperationException("The connection string needs \"Data Source=<folder of databases>\".");
-            if (!Directory.Exists(folder))
-                throw new DirectoryNotFoundException($"Database folder not found: {folder}");
-
             var connection = new SqliteConnection("Data Source=:memory:");
             try
             {
@@ -101,8 +70,7 @@ namespace SqlServerStandIn
         }
 
         /// <summary>
-        /// Runs the script into a temporary file and moves it into place, so another process opening
-        /// the same folder at the same time never sees a half-made database.
+        /// Makes <name>.db by running the script <name>.sql.
         /// </summary>
         private static void CreateDatabaseIfMissing(string scriptPath)
         {
@@ -110,36 +78,15 @@ namespace SqlServerStandIn
             if (File.Exists(dbPath))
                 return;
 
-            var tempPath = dbPath + ".tmp-" + Guid.NewGuid().ToString("N");
-            try
+            var builder = new SqliteConnectionStringBuilder { DataSource = dbPath };
+            using (var connection = new SqliteConnection(builder.ConnectionString))
             {
-                var builder = new SqliteConnectionStringBuilder { DataSource = tempPath };
-                using (var connection = new SqliteConnection(builder.ConnectionString))
+                connection.Open();
+                using (var command = connection.CreateCommand())
                 {
-                    connection.Open();
-                    using (var transaction = connection.BeginTransaction())
-                    using (var command = connection.CreateCommand())
-                    {
-                        command.Transaction = transaction;
-                        command.CommandText = File.ReadAllText(scriptPath);
-                        command.ExecuteNonQuery();
-                        transaction.Commit();
-                    }
+                    command.CommandText = File.ReadAllText(scriptPath);
+                    command.ExecuteNonQuery();
                 }
-
-                try
-                {
-                    File.Move(tempPath, dbPath);
-                }
-                catch (IOException) when (File.Exists(dbPath))
-                {
-                    // Another connection made it first.
-                }
-            }
-            finally
-            {
-                if (File.Exists(tempPath))
-                    File.Delete(tempPath);
             }
         }
 
@@ -152,26 +99,17 @@ namespace SqlServerStandIn
             OnStateChange(new StateChangeEventArgs(ConnectionState.Open, ConnectionState.Closed));
         }
 
-        /// <summary>Every database is reachable by its three-part name, so there is nothing to switch.</summary>
         public override void ChangeDatabase(string databaseName)
         {
-            OpenInner();
+            throw new NotSupportedException();
         }
 
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
-            var connection = OpenInner();
-            return isolationLevel == IsolationLevel.Unspecified
-                ? connection.BeginTransaction()
-                : connection.BeginTransaction(isolationLevel);
+            throw new NotSupportedException();
         }
 
         protected override DbCommand CreateDbCommand() => new SqlServerCommand { Connection = this };
-
-        private SqliteConnection OpenInner()
-        {
-            return _inner ?? throw new InvalidOperationException("The connection is not open.");
-        }
 
         protected override void Dispose(bool disposing)
         {

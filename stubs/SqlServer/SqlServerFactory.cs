@@ -4,7 +4,6 @@
 // "Data Source=<folder>" and serve every database of that folder (<name>.db, made from
 // <name>.sql when missing) through SQLite, rewriting the T-SQL the library sends.
 using System.Data.Common;
-using Mono.Data.Sqlite;
 
 namespace SqlServerStandIn
 {
@@ -18,11 +17,5 @@ namespace SqlServerStandIn
         }
 
         public override DbConnection CreateConnection() => new SqlServerConnection();
-
-        public override DbCommand CreateCommand() => new SqlServerCommand();
-
-        public override DbParameter CreateParameter() => new SqliteParameter();
-
-        public override DbConnectionStringBuilder CreateConnectionStringBuilder() => new DbConnectionStringBuilder();
     }
 }

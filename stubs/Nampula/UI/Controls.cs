@@ -38,14 +38,9 @@ namespace Nampula.UI
         public Control LinkedTo { get; set; }
     }
 
-    /// <summary>
-    /// A text box with a value: setting EditValue shows it as Text, formatted with
-    /// Properties.DisplayFormat when it fits the value. Typing sets EditValue to the text.
-    /// </summary>
     public class EditText : TextBox
     {
         private object editValue;
-        private bool showingValue;
 
         public EditText()
         {
@@ -59,6 +54,9 @@ namespace Nampula.UI
 
         public BoDataType DataType { get; set; }
 
+        /// <summary>
+        /// Shows the value, formatted with Properties.DisplayFormat when it is formattable.
+        /// </summary>
         public object EditValue
         {
             get
@@ -68,65 +66,14 @@ namespace Nampula.UI
             set
             {
                 editValue = value;
-                showingValue = true;
-                try
-                {
-                    Text = Display(value);
-                }
-                finally
-                {
-                    showingValue = false;
-                }
-            }
-        }
-
-        protected override void OnTextChanged(EventArgs e)
-        {
-            if (!showingValue)
-            {
-                editValue = Text;
-            }
-
-            base.OnTextChanged(e);
-        }
-
-        private string Display(object value)
-        {
-            var format = Properties.DisplayFormat;
-            if (value is IFormattable formattable && !string.IsNullOrEmpty(format.FormatString) && Fits(value, format.FormatType))
-            {
-                try
-                {
-                    return formattable.ToString(format.FormatString, CultureInfo.CurrentCulture);
-                }
-                catch (FormatException)
-                {
-                }
-            }
-
-            return value?.ToString() ?? string.Empty;
-        }
-
-        private static bool Fits(object value, FormatType type)
-        {
-            bool isDate = value is DateTime || value is DateTimeOffset;
-            bool isNumber = value is byte || value is sbyte || value is short || value is ushort || value is int
-                || value is uint || value is long || value is ulong || value is float || value is double || value is decimal;
-            switch (type)
-            {
-                case FormatType.DateTime:
-                    return isDate;
-                case FormatType.Numeric:
-                    return isNumber;
-                default:
-                    return isDate || isNumber;
+                var format = Properties.DisplayFormat.FormatString;
+                Text = value is IFormattable formattable && !string.IsNullOrEmpty(format)
+                    ? formattable.ToString(format, CultureInfo.CurrentCulture)
+                    : value?.ToString() ?? string.Empty;
             }
         }
     }
 
-    /// <summary>
-    /// An EditText with a small "..." button at its right that raises ButtonClick.
-    /// </summary>
     public class EditTextButton : EditText
     {
         public event ButtonPressedEventHandler ButtonClick;
