@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using LicenseControlLib.ApiRequests.Interfaces;
 
 namespace LicenseControlLib.ApiRequests.Models
@@ -16,17 +17,17 @@ namespace LicenseControlLib.ApiRequests.Models
 
         public virtual object InSnakeCase()
         {
-            return new
+            return new Dictionary<string, object>
             {
-                codigo = Codigo,
-                system_id = SystemId,
-                install_id = InstallId,
-                tipo_sistema = TipoSistema,
-                hardware_key = HardwareKey,
-                versao_do_addon = VersaoDoAddon,
-                banco = Banco,
-                versao_do_banco = VersaoDoBanco,
-                versao_do_sap = VersaoDoSap
+                ["codigo"] = Codigo,
+                ["system_id"] = SystemId,
+                ["install_id"] = InstallId,
+                ["tipo_sistema"] = TipoSistema,
+                ["hardware_key"] = HardwareKey,
+                ["versao_do_addon"] = VersaoDoAddon,
+                ["banco"] = Banco,
+                ["versao_do_banco"] = VersaoDoBanco,
+                ["versao_do_sap"] = VersaoDoSap
             };
         }
     }

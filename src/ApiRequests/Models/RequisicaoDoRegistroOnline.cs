@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace LicenseControlLib.ApiRequests.Models
 {
     /// <summary>
@@ -11,21 +13,11 @@ namespace LicenseControlLib.ApiRequests.Models
 
         public override object InSnakeCase()
         {
-            return new
-            {
-                codigo = Codigo,
-                system_id = SystemId,
-                install_id = InstallId,
-                tipo_sistema = TipoSistema,
-                hardware_key = HardwareKey,
-                versao_do_addon = VersaoDoAddon,
-                banco = Banco,
-                versao_do_banco = VersaoDoBanco,
-                versao_do_sap = VersaoDoSap,
-                cnpj = Cnpj,
-                cpf = Cpf,
-                pais = Pais
-            };
+            var campos = (Dictionary<string, object>)base.InSnakeCase();
+            campos["cnpj"] = Cnpj;
+            campos["cpf"] = Cpf;
+            campos["pais"] = Pais;
+            return campos;
         }
     }
 }
