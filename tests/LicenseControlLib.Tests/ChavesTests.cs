@@ -36,5 +36,19 @@ namespace LicenseControlLib.Tests
             var deOntem = ServicoVerificacaoDeCnpj.ObterListaParaString(ServicoVerificacaoDeCnpj.ObterStringParaLista(lida));
             Assert.Null(ServicoVerificacaoDeCnpj.CNPJValidoLocalmente(deOntem, "44555666000199"));
         }
+
+        [Fact]
+        public void SldServerPathPrefersTheLicenceServerThenTheSldThenTheDatabaseHost()
+        {
+            var sap = new Nampula.UI.ApplicationSAP();
+            sap.Company.ServerName = "sapsrv:30015";
+            Assert.Equal("https://sapsrv:40000", LicenseService.Instance.GetSldServerPath(sap));
+
+            sap.CompanySbo.SLDServer = "sld:40000";
+            Assert.Equal("https://sld:40000", LicenseService.Instance.GetSldServerPath(sap));
+
+            sap.CompanySbo.LicenseServer = "https://lic:40000";
+            Assert.Equal("https://lic:40000", LicenseService.Instance.GetSldServerPath(sap));
+        }
     }
 }
