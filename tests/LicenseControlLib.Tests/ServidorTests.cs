@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text;
-using System.Threading;
 using LicenseControlLib.ApiRequests.Exceptions;
 using LicenseControlLib.ApiRequests.Models;
 using LicenseControlLib.ApiRequests.Repositories;
