@@ -140,6 +140,7 @@ namespace LicenseControlLib.Models
         {
             return new FilialDoSap
             {
+                Id = reader["Id"] as int?,
                 Name = reader["Name"] as string,
                 Cnpj = reader["Cnpj"] as string,
                 Cpf = reader["Cpf"] as string,
