@@ -802,15 +802,15 @@ namespace LicenseControlLib
 
         protected void AddCnpjDataCheckColumn(string tableName)
         {
-            var hashLicenseIdColumn = "CnpjDataCheck";
-            var existsColumn = ExistsColumn(hashLicenseIdColumn, tableName);
+            var cnpjDataCheckColumn = "CnpjDataCheck";
+            var existsColumn = ExistsColumn(cnpjDataCheckColumn, tableName);
             
             if (existsColumn <= 0)
             {
                 var sql = $@"ALTER TABLE [{_dataBaseName}]..[{tableName}] 
-                                             ADD {hashLicenseIdColumn} nvarchar(max) NULL;";
+                                             ADD {cnpjDataCheckColumn} nvarchar(max) NULL;";
                 if (ConnectionString.IsHana())
-                    sql = $"ALTER TABLE \"{_dataBaseName}\".\"{tableName}\" ADD(\"{hashLicenseIdColumn}\" NVARCHAR(5000) NULL)";
+                    sql = $"ALTER TABLE \"{_dataBaseName}\".\"{tableName}\" ADD(\"{cnpjDataCheckColumn}\" NVARCHAR(5000) NULL)";
 
                 SqlDialect.ExecuteSql(sql, ConnectionString);
             }
