@@ -757,7 +757,7 @@ namespace LicenseControlLib
         {
             if (ConnectionString.IsHana())
             {
-                return Int32.Parse(SqlDialect.ExecuteScalar<long>($"Select COUNT(TABLE_NAME) From SYS.TABLE_COLUMNS WHERE SCHEMA_NAME = '{_dataBaseName}' AND TABLE_NAME = '{tableName}' AND COLUMN_NAME = '{column}' ", ConnectionString).ToString());
+                return Convert.ToInt32(SqlDialect.ExecuteScalar<long>($"Select COUNT(TABLE_NAME) From SYS.TABLE_COLUMNS WHERE SCHEMA_NAME = '{_dataBaseName}' AND TABLE_NAME = '{tableName}' AND COLUMN_NAME = '{column}' ", ConnectionString));
             }
 
             var sql = $@"SELECT COUNT([{_dataBaseName}].[SYS].[COLUMNS].NAME) 
@@ -883,7 +883,7 @@ namespace LicenseControlLib
             var contains = 0;
             var ishana = connectionString.IsHana();
             if (ishana)
-                contains = int.Parse(SqlDialect.ExecuteScalar<long>($"Select COUNT(TABLE_NAME) From Tables Where SCHEMA_NAME = '{_dataBaseName}' and TABLE_NAME = '{tableName}'", connectionString).ToString());
+                contains = Convert.ToInt32(SqlDialect.ExecuteScalar<long>($"Select COUNT(TABLE_NAME) From Tables Where SCHEMA_NAME = '{_dataBaseName}' and TABLE_NAME = '{tableName}'", connectionString));
             else
                 contains = SqlDialect.ExecuteScalar<int>($"Select COUNT(name) From [{_dataBaseName}].SYS.tables Where name = '{tableName}'", connectionString);
             if (contains <= 0)
