@@ -62,13 +62,13 @@ namespace LicenseControlLib
             usuariosDoSapComLicencasView.Columns[nameof(UsuarioDoSap.TemLicenca)].OptionsColumn.AllowEdit = false;
             usuariosDoSapComLicencasView.Columns[nameof(UsuarioDoSap.TemLicenca)].FormatColumn(typeof(bool), 0);
 
-            var hasDraft = usuariosDoSapComLicencasView.Columns[nameof(UsuarioDoSap.TemLicenca)];
+            var colunaTemLicenca = usuariosDoSapComLicencasView.Columns[nameof(UsuarioDoSap.TemLicenca)];
 
-            hasDraft.OptionsColumn.AllowEdit = true;
-            hasDraft.Width = 90;
-            hasDraft.OptionsColumn.FixedWidth = true;
-            hasDraft.ColumnEdit = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
-            hasDraft.ColumnEdit.EditValueChanged += ColunaTemLicenca_EditValueChanged;
+            colunaTemLicenca.OptionsColumn.AllowEdit = true;
+            colunaTemLicenca.Width = 90;
+            colunaTemLicenca.OptionsColumn.FixedWidth = true;
+            colunaTemLicenca.ColumnEdit = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
+            colunaTemLicenca.ColumnEdit.EditValueChanged += ColunaTemLicenca_EditValueChanged;
 
         }
 
@@ -99,14 +99,14 @@ namespace LicenseControlLib
 
                 var usuariosSelecionados = _usuariosComLicenca.Where(usuario => usuario.TemLicenca == true).Select(usuario => usuario.CodigoDoUsuario).ToList();
 
-                var requisiacaoUsuariosDaLicenca = new RequisicaoDosUsuariosDaLicenca
+                var requisicaoDosUsuariosDaLicenca = new RequisicaoDosUsuariosDaLicenca
                 {
                     HashLicenseId = _licenseInfo.HashLicenseId,
                     Atualizar = true,
                     Usuarios = usuariosSelecionados
                 };
 
-                RetornoDosUsuariosDaLicenca retornoDoControle = _licenseRepository.GetLinkedUsersFromLicense(requisiacaoUsuariosDaLicenca);
+                RetornoDosUsuariosDaLicenca retornoDoControle = _licenseRepository.GetLinkedUsersFromLicense(requisicaoDosUsuariosDaLicenca);
 
                 _licenseInfo.LinkedUsers = retornoDoControle.NomeDeUsuarios;
                 _licenseInfo.ValidaUsuario = retornoDoControle.ValidaUsuarios;
