@@ -86,13 +86,13 @@ namespace LicenseControlLib
             FillLicenceInfo(licenseInfo);
         }
 
-        private void FillLicenceInfo(LicenseInfo encryptedData)
+        private void FillLicenceInfo(LicenseInfo licenseInfo)
         {
-            productNameEdit.EditValue = encryptedData.ProductName;
-            licenseTypeEdit.EditValue = LicenceTypeName.GetName(encryptedData.LicenceType);
-            dateExpirationEdit.EditValue = encryptedData.DateExpiration;
+            productNameEdit.EditValue = licenseInfo.ProductName;
+            licenseTypeEdit.EditValue = LicenceTypeName.GetName(licenseInfo.LicenceType);
+            dateExpirationEdit.EditValue = licenseInfo.DateExpiration;
 
-            var modules = encryptedData.Modules.Select(c =>
+            var modules = licenseInfo.Modules.Select(c =>
                 new {ModuleName = c.ProductName, LicenceType = LicenceTypeName.GetName(c.LicenceType), c.DateExpiration}).ToList();
 
             // With no modules, both the grid and its label are hidden.
