@@ -76,7 +76,7 @@ namespace LicenseControlLib.Models
             return filiais;
         }
 
-        private List<FilialDoSap> ObterAdmnistracao(string whereField)
+        private List<FilialDoSap> ObterAdministracao(string whereField)
         {
             var filiais = new List<FilialDoSap>();
             string sqlWhere;
@@ -109,7 +109,7 @@ namespace LicenseControlLib.Models
             // Branch rows come before the head-office row, so when both share a CPF the branch row
             // is the one kept.
             List<FilialDoSap> filiais = ObterFiliais("RevOffice");
-            filiais.AddRange(ObterAdmnistracao("RevOffice"));
+            filiais.AddRange(ObterAdministracao("RevOffice"));
 
             // Rows with a null or empty CPF are dropped, and only the first row of each CPF group
             // is kept.
@@ -124,7 +124,7 @@ namespace LicenseControlLib.Models
         public List<FilialDoSap> ObterPessoaJuridica()
         {
             List<FilialDoSap> filiais = ObterFiliais("TaxIdNum");
-            filiais.AddRange(ObterAdmnistracao("TaxIdNum"));
+            filiais.AddRange(ObterAdministracao("TaxIdNum"));
 
             var pessoaJuridica = filiais
                 .Where(x => string.IsNullOrEmpty(x.Cnpj) == false)
