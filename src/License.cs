@@ -125,18 +125,18 @@ namespace LicenseControlLib
 
         private void AdicionarNovoParametro(IDbCommand command, string name, DbType type, object value, int? size = null)
         {
-            var paramDateAdd = command.CreateParameter();
-            paramDateAdd.ParameterName = $"@{name}";
-            paramDateAdd.DbType = type;
+            var parametro = command.CreateParameter();
+            parametro.ParameterName = $"@{name}";
+            parametro.DbType = type;
             // A null becomes DBNull so the column is stored as NULL instead of the parameter being
             // dropped.
-            paramDateAdd.Value = value == null ? DBNull.Value : value;
+            parametro.Value = value == null ? DBNull.Value : value;
 
             if (size != null)
             {
-                paramDateAdd.Size = (int)size;
+                parametro.Size = (int)size;
             }
-            command.Parameters.Add(paramDateAdd);
+            command.Parameters.Add(parametro);
         }
 
         public void Update(DbConnectionString dbConnectionString)
